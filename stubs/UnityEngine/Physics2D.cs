@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine, not the engine: plain 2D physics with circles only, no collision response,
 // with only the members that the game's scripts and the example call.
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
@@ -50,10 +49,6 @@ namespace UnityEngine {
 
 	public static class Physics2D {
 
-		internal static IEnumerable<CircleCollider2D> Colliders() {
-			return EngineLoop.Live().SelectMany(g => g.components.OfType<CircleCollider2D>()).Where(c => c != null);
-		}
-
 		/// <summary>
 		/// The nearest circle on a layer of the mask that the ray meets within the distance; a ray that
 		/// starts inside a circle meets it at once.
@@ -62,7 +57,7 @@ namespace UnityEngine {
 			RaycastHit2D hit = new RaycastHit2D();
 			float nearest = float.PositiveInfinity;
 			Vector2 d = direction.normalized;
-			foreach (CircleCollider2D c in Colliders().Where(c => (layerMask & 1 << c.gameObject.layer) != 0)) {
+			foreach (CircleCollider2D c in Object.FindObjectsOfType<CircleCollider2D>().Where(c => (layerMask & 1 << c.gameObject.layer) != 0)) {
 				Vector2 to = (Vector2)c.transform.position - origin;
 				float r = c.WorldRadius, along = to.x * d.x + to.y * d.y, miss = to.sqrMagnitude - along * along;
 				if (miss > r * r) {
