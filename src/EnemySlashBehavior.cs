@@ -6,7 +6,7 @@ public class EnemySlashBehavior : MonoBehaviour {
 	/// Set externally when an enemy calls its Attack method by default.
 	/// The enemy this attack comes from.
 	/// </summary>
-	public EnemyBehavior enny;
+	public EnemyBehavior enemy;
 
 	// Start is called before the first frame update
 	private void Start() {
@@ -27,9 +27,9 @@ public class EnemySlashBehavior : MonoBehaviour {
 		GameObject hit = collision.gameObject;
 		SlimeController controller = hit.GetComponent<SlimeController>();
 		if (controller != null) {
-			// Reads the enemy's attack at hit time, so enny must be set before the slash first
+			// Reads the enemy's attack at hit time, so enemy must be set before the slash first
 			// touches anything. Colliders without a SlimeController are ignored.
-			controller.Damage(enny.attack);
+			controller.Damage(enemy.attack);
 		}
 	}
 

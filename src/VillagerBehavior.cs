@@ -70,7 +70,7 @@ public class VillagerBehavior : EnemyBehavior {
 		attack.transform.rotation = Quaternion.Euler(0, 0, (Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90f));
 		attack.transform.localScale = transform.localScale;
 		EnemySlashBehavior behavior = attack.GetComponent<EnemySlashBehavior>();
-		behavior.enny = this;
+		behavior.enemy = this;
 		// The slash lives 0.1 seconds, and each collider it enters is hit once.
 		Destroy(attack, 0.1f);
 	}
