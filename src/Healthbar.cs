@@ -30,7 +30,7 @@ public class Healthbar : MonoBehaviour
 
         // Biomass of 300 fills the bar; e.g. 150 gives 0.5, shrinking the front bar by half the
         // frame width.
-        float percent = biomass / 300f;
+        float percent = biomass / SlimeController.BIOMASS_MAX;
         healthbar.sizeDelta = new Vector2(-thisTransform.rect.size.x * (1 - percent), healthbar.sizeDelta.y);
     }
 }

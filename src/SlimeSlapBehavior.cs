@@ -50,7 +50,7 @@ public class SlimeSlapBehavior : MonoBehaviour
     			if (slime != null && slime != parent) {
     				// Transfer is capped at 30 per slap and keeps the parent at or below 300; at
     				// parent biomass 290 only 10 moves. Above 300 this goes negative.
-    				float transferred = Mathf.Min(slime.biomass, 30f, 300f - parent.biomass);
+    				float transferred = Mathf.Min(slime.biomass, SlimeController.SLIME_CONSOLIDATION_DAMAGE, SlimeController.BIOMASS_MAX - parent.biomass);
     				slime.Damage(transferred);
     				parent.Heal(transferred);
     			}

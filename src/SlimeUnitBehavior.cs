@@ -25,7 +25,7 @@ public class SlimeUnitBehavior : SlimeController
     		movement = mouseDirection;  
     	}
 
-    	if (Input.GetKeyDown(KeyCode.Q) && biomass >= 30) {
+    	if (Input.GetKeyDown(KeyCode.Q) && biomass >= SlimeController.DIVISION_BIOMASS_REQUIRED) {
     		Divide(mouseDirection);
     	}
 
