@@ -124,8 +124,7 @@ public class EnemyBehavior : ItemBehavior {
 		// The player, if present, is the starting pick whatever its range. A slime replaces it
 		// only when strictly closer. Squared distances order the same as distances.
 		if (target != null) {
-			float tempDistance = (target.transform.position - transform.position).sqrMagnitude;
-			currentDistance = tempDistance;
+			currentDistance = (target.transform.position - transform.position).sqrMagnitude;
 		}
 		foreach (GameObject e in GameObject.FindGameObjectsWithTag("Slime")) {
 			float tempDistance = (e.transform.position - transform.position).sqrMagnitude;

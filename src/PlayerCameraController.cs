@@ -52,7 +52,7 @@ public class PlayerCameraController : MonoBehaviour {
                 );
         } else {
             // From here screenSizeHalf holds the camera offset, not a screen size.
-            screenSizeHalf = Vector3.zero;
+            screenSizeHalf = Vector2.zero;
         }
         cam.transform.position = Vector3.Lerp(
 			cam.transform.position,

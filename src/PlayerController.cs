@@ -14,8 +14,7 @@ public class PlayerController : SlimeController {
 
 	// Update is called once per frame
 	public override void Update() {
-		Vector2 correctionVector = new Vector2(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"));
-		movement = correctionVector;
+		movement = new Vector2(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"));
 		Vector2 mousePosition = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 		Vector2 screenSizeHalf = new Vector2(Screen.width, Screen.height) / 2f;
 		// Aim is measured in pixels from the screen centre, not from the slime's screen position.

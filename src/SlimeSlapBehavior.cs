@@ -33,7 +33,6 @@ public class SlimeSlapBehavior : MonoBehaviour
     	if (collision.isTrigger) return;
 
     	GameObject obj = collision.gameObject;
-    	SlapType type = this.type;
 
     	switch (type) {
     		case SlapType.Damage:
