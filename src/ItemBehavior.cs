@@ -8,7 +8,7 @@ public class ItemBehavior : MonoBehaviour {
 	public bool flying = false;
 
 	/// <summary>
-	/// Not currently used, used to determine what fraction of a slime's worth of biomass this item should be worth.
+	/// Used to determine what fraction of a slime's worth of biomass this item should be worth.
 	/// </summary>
 	public float nutritionFactor;
 
